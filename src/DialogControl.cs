@@ -1,0 +1,259 @@
+using UnityEngine;
+
+public class DialogControl
+{
+    static DialogControl instance;
+
+    private BaseObject prevStep;
+    private int preScore;
+
+    public int score;
+    private int chooseID;
+    private int directID;
+    private int preChooseID;
+    private int FastChooseID;
+
+    private DialogControl()
+    {
+
+    }
+
+    public static DialogControl Instance
+    {
+        get {
+            if (instance == null)
+            {
+                instance = new DialogControl();
+            }
+            return instance;
+        }
+    }
+
+    public void ClickNext()
+    {
+        // A choice set by the last step's event comes before a pending jump, and both come before
+        // the plain next step.
+        if (chooseID > 0)
+        {
+            ShowChoose(chooseID);
+            chooseID = 0;
+            return;
+        }
+
+        if (directID > 0)
+        {
+            SetStep(directID);
+            directID = 0;
+            return;
+        }
+
+        SetStep(prevStep.nextId);
+    }
+
+    void SetStep(int id)
+    {
+        BaseObject step = PlotData.GetBaseEvent(id);
+        // A nextId of 0 means failure and 1 means success. Choice and end steps leave prevStep
+        // unchanged.
+        if (step.chooseID > 0)
+        {
+            ShowChoose(step.chooseID);
+        }
+        else if (step.nextId == 0)
+        {
+            GameFails();
+        }
+        else if (step.nextId == 1)
+        {
+            GameSuccess();
+        }
+        else
+        {
+            ViewDialog.ShowStep(step, prevStep);
+
+            if (step.eventId != "0")
+            {
+                EventHandle(step.eventId);
+            }
+
+            prevStep = step;
+
+        }
+    }
+
+    void ShowChoose(int id)
+    {
+        preChooseID = id;
+        PlotData.SetChooseProgress(id);
+        ViewChoose.Open(id);
+    }
+
+    void EventHandle(string id)
+    {
+        // The format is "type&threshold&passId&failId"; the pass branch is taken when the score
+        // reaches the threshold.
+        string[] ss = id.Split('&');
+        int score = int.Parse(ss[1]);
+        if (ss[0] == "1")
+        {
+            if (this.score >= score)
+            {
+                directID = int.Parse(ss[2]);
+            }
+            else
+            {
+                directID = int.Parse(ss[3]);
+            }
+        }
+        else if (ss[0] == "2")
+        {
+            if (this.score >= score)
+            {
+                chooseID = int.Parse(ss[2]);
+            }
+            else
+            {
+                chooseID = int.Parse(ss[3]);
+            }
+        }
+        else if (ss[0] == "3")
+        {
+            int temp = this.score;
+            // Above 100 only the last two digits count: 1234 compares as 34. A score of exactly
+            // 100 stays 100.
+            if (temp > 100)
+            {
+                string s = temp.ToString();
+                string fs = s.Substring(s.Length - 2, 2);
+                temp = int.Parse(fs);
+            }
+            if (temp >= score)
+            {
+                directID = int.Parse(ss[2]);
+            }
+            else
+            {
+                directID = int.Parse(ss[3]);
+            }
+        }
+    }
+
+    public void DialogStart(int id)
+    {
+        score = 0;
+        prevStep = PlotData.GetBaseEvent(id);
+        ViewDialog.ShowBegin(prevStep);
+        CheckNextChoose(id);
+    }
+
+    public void JumpToStep(int btnId)
+    {
+        // Pending ids are cleared first because SetStep may set new ones through the step's event.
+        chooseID = directID = 0;
+        BtnObject btn = PlotData.GetBtn(btnId);
+        score += btn.score;
+        // This is kept so BackFlow can take back this answer's points.
+        preScore = btn.score;
+        PlotData.SetBtnProgress(btnId);
+        SetStep(btn.nextId);
+        CheckNextChoose(btn.nextId);
+        SoundManage.MusicPlay(prevStep.musicId);
+        ViewDebug.ShowScore(score);
+    }
+
+    void CheckNextChoose(int id)
+    {
+        // This follows the chain ahead to decide whether the fast-forward button is shown.
+        if (PlotManage.Instance.isFirstPlot()) return;
+        BaseObject nextStep = PlotData.GetBaseEvent(id);
+        if (nextStep.chooseID > 0)
+        {
+            FastChooseID = nextStep.chooseID;
+            if (MainControl.DebugModel)
+            {
+                ViewDialog.ShowFastForward(true);
+            }
+            else if (PlotData.ChooseVailable(nextStep.chooseID))
+            {
+                ViewDialog.ShowFastForward(true);
+            }
+            else
+            {
+                ViewDialog.ShowFastForward(false);
+            }
+        }
+        else if (nextStep.nextId == 2)
+        {
+            Debug.Log("curStep.eventId:"+nextStep.eventId);
+            string[] ss = nextStep.eventId.Split('&');
+            int score = int.Parse(ss[1]);
+            if (ss[0] == "1")
+            {
+                if (this.score >= score)
+                {
+                    int dirID = int.Parse(ss[2]);
+                    CheckNextChoose(dirID);
+                }
+                else
+                {
+                    int dirID = int.Parse(ss[3]);
+                    CheckNextChoose(dirID);
+                }
+            }
+            else if (ss[0] == "2")
+            {
+                if (this.score >= score)
+                {
+                    FastChooseID = int.Parse(ss[2]);       
+                }
+                else
+                {
+                    FastChooseID = int.Parse(ss[3]);
+                }
+            }
+        }
+        else if (nextStep.nextId < 10)
+        {
+            ViewDialog.ShowFastForward(false);
+        }
+        else
+        {
+            CheckNextChoose(nextStep.nextId);
+        }
+    }
+
+    void GameSuccess()
+    {
+        PlotManage.Instance.PlotPass();
+    }
+
+    void GameFails()
+    {
+        PlotManage.Instance.GameFail();
+    }
+
+    public void QuitGame()
+    {
+        score = 0;
+        PlotManage.Instance.QuitGame();
+    }
+
+    public void BackFlow()
+    {
+        // Each call reopens the last choice and subtracts the last answer's points again.
+        if (preChooseID == 0) return;
+        ShowChoose(preChooseID);
+        score = score - preScore;
+    }
+
+    public void FastForward()
+    {
+        ShowChoose(FastChooseID);
+    }
+
+    public void DirectJump(int id)
+    {
+        SetStep(id);
+    }
+
+}
