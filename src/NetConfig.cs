@@ -2,20 +2,20 @@ using UnityEngine;
 
 public class NetConfig{
 
-	private const string HTTPSERVER = "http://203.0.113.10";
-	public const string USRINFO = HTTPSERVER + "/Login/UserInfo/";
-	public const string SIGN = HTTPSERVER + "/Login/Sign/";
+	private static readonly string HTTPSERVER = System.Environment.GetEnvironmentVariable("CONSTELLATION_SERVER") ?? "http://203.0.113.10";
+	public static readonly string USRINFO = HTTPSERVER + "/Login/UserInfo/";
+	public static readonly string SIGN = HTTPSERVER + "/Login/Sign/";
 	
-	public const string DATASAVE = HTTPSERVER + "/Game/DataSave/";
-	public const string PLOTEND = HTTPSERVER + "/Game/PlotEnd/";
-	public const string GIRLFULLPHY = HTTPSERVER + "/Game/GirlPhyFull/";
-	public const string PLOTCOOLING = HTTPSERVER + "/Game/PlotCool/";
-	public const string FAQEND = HTTPSERVER + "/Game/FAQEnd/";
-	public const string ACHVAWARD = HTTPSERVER + "/Game/AchvAward/";
-	public const string BALLAWARD = HTTPSERVER + "/Game/BallAward/";
+	public static readonly string DATASAVE = HTTPSERVER + "/Game/DataSave/";
+	public static readonly string PLOTEND = HTTPSERVER + "/Game/PlotEnd/";
+	public static readonly string GIRLFULLPHY = HTTPSERVER + "/Game/GirlPhyFull/";
+	public static readonly string PLOTCOOLING = HTTPSERVER + "/Game/PlotCool/";
+	public static readonly string FAQEND = HTTPSERVER + "/Game/FAQEnd/";
+	public static readonly string ACHVAWARD = HTTPSERVER + "/Game/AchvAward/";
+	public static readonly string BALLAWARD = HTTPSERVER + "/Game/BallAward/";
 	
-	public const string BUYPROP = HTTPSERVER + "/Store/BuyProp/";
-	public const string GETGOLD = HTTPSERVER + "/Store/GetGold/";
-	public const string IOSPAY = HTTPSERVER + "/ThirdParty/IOS/pay_callback.php";
-	public const string MIGUPay = HTTPSERVER + "/ThirdParty/MiGu/pay_callback.php";
+	public static readonly string BUYPROP = HTTPSERVER + "/Store/BuyProp/";
+	public static readonly string GETGOLD = HTTPSERVER + "/Store/GetGold/";
+	public static readonly string IOSPAY = HTTPSERVER + "/ThirdParty/IOS/pay_callback.php";
+	public static readonly string MIGUPay = HTTPSERVER + "/ThirdParty/MiGu/pay_callback.php";
 }

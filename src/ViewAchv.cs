@@ -48,7 +48,7 @@ public class ViewAchv {
 			if(achv.state == AchvStatus.COMPLETED){
 				item.transform.Find("Complete").gameObject.SetActive(true);
 			}
-			else if(achv.state == AchvStatus.UNFINISHED){
+			else if(achv.state == AchvStatus.UNFINISH){
 				int storyID = achv.id % 100;
 				Story story = PlotManage.GetStory(storyID);
 				item.transform.Find("Value").gameObject.SetActive(true);
