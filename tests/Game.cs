@@ -68,8 +68,17 @@ public sealed class Game : IDisposable
 
     public static int Number(string output, string path) => int.Parse(Shown(output, path).Split('/')[0].TrimStart('+'));
 
-    /// <summary>The PlayerPrefs file of a data folder, written before the player starts.</summary>
+    /// <summary>The PlayerPrefs file of a data folder.</summary>
     public static string Prefs(string data) => Path.Combine(data, "Android/data/com.example.constellation/files/PlayerPrefs.json");
+
+    /// <summary>A new data folder whose PlayerPrefs hold these values before the player starts.</summary>
+    public static string DataWith(string prefs)
+    {
+        string data = Directory.CreateTempSubdirectory("game").FullName;
+        Directory.CreateDirectory(Path.GetDirectoryName(Prefs(data)));
+        File.WriteAllText(Prefs(data), prefs);
+        return data;
+    }
 
     /// <summary>Calls the server's stand-in as the game does, for another device of the same account.</summary>
     public static JsonElement Post(string path, object msg)

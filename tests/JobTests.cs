@@ -219,9 +219,7 @@ public class JobTests
     [Fact]
     public void GiftPopUp_OffersTheStaminaPackWhenShortOfStamina()
     {
-        using var game = new Game();
-        Directory.CreateDirectory(Path.GetDirectoryName(Prefs(game.Data)));
-        File.WriteAllText(Prefs(game.Data), $"{{\"Chicken\":0,\"LeaveTime\":\"{DateTime.Now}\"}}");
+        using var game = new Game(DataWith($"{{\"Chicken\":0,\"LeaveTime\":\"{DateTime.Now}\"}}"));
         string shown = "";
         for (int i = 0; i < 40 && Shown(shown, "PayGiftPanel/Gift_Phy/btn_Buy") == null; i++)
         {
@@ -235,9 +233,7 @@ public class JobTests
     [Fact]
     public void Stamina_RefillsOfflineAndOverTimeAndEachPlayCostsTwo()
     {
-        using var game = new Game();
-        Directory.CreateDirectory(Path.GetDirectoryName(Prefs(game.Data)));
-        File.WriteAllText(Prefs(game.Data), $"{{\"Chicken\":3,\"LeaveTime\":\"{DateTime.Now.AddMinutes(-12)}\"}}");
+        using var game = new Game(DataWith($"{{\"Chicken\":3,\"LeaveTime\":\"{DateTime.Now.AddMinutes(-12)}\"}}"));
         string offline = game.Do(Login + "\nshow NavPanel/Top/Phy");
         Assert.Equal("5/10", Shown(offline, "NavPanel/Top/Phy/Value"));
         Assert.Equal("", Shown(offline, "NavPanel/Top/Phy/Time"));

@@ -115,9 +115,7 @@ public class GirlRules
     {
         string id = Account("[{\"id\":1,\"complete\":100,\"failCount\":0,\"isPass\":true,\"gameCount\":3},{\"id\":2,\"complete\":33,\"failCount\":0,\"isPass\":true,\"gameCount\":1}]",
             "[{\"modelId\":1,\"intimacy\":100,\"intimacyLevel\":0,\"power\":100},{\"modelId\":2,\"intimacy\":0,\"intimacyLevel\":2,\"power\":5}]");
-        using var game = new Game(null, null, "--force-login", id);
-        Directory.CreateDirectory(Path.GetDirectoryName(Prefs(game.Data)));
-        File.WriteAllText(Prefs(game.Data), $"{{\"LeaveTime\":\"{DateTime.Now}\"}}");
+        using var game = new Game(DataWith($"{{\"LeaveTime\":\"{DateTime.Now}\"}}"), null, "--force-login", id);
         string level0 = game.Do(Login + "\nclick NavPanel/Home/Des/Info/Btn_Favorite\nclick InteractPanel/Des/Picture/touch_3\nshow TipPanel\n" +
             "click InteractPanel/Des/Picture/touch_1\nclick InteractPanel/Des/Picture/touch_3\nclick InteractPanel/Des/Picture/touch_5\nshow TipPanel\nshow InteractPanel");
         Assert.Equal("icon_lev_1", Shown(level0, "InteractPanel/GirlInfo/Intimacy").Replace("sprite ", ""));
