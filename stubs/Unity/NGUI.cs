@@ -94,9 +94,7 @@ public static class NGUITools
     /// <summary>A deep copy of the prefab under the parent.</summary>
     public static GameObject AddChild(GameObject parent, GameObject prefab)
     {
-        GameObject child = Engine.Copy(prefab, parent.transform);
-        child.name = prefab.name + "(Clone)";
-        return child;
+        return Engine.Copy(prefab, parent.transform);
     }
 
     public static void DestroyChildren(Transform t)

@@ -67,6 +67,7 @@ namespace UnityEngine
         internal static GameObject Copy(GameObject original, Transform parent)
         {
             GameObject copy = CopyTree(original, parent);
+            copy.name = original.name + "(Clone)";
             foreach (Component c in Components(copy)) Added(c);
             return copy;
         }

@@ -83,7 +83,6 @@ namespace UnityEngine
         static void Set(string key, object value)
         {
             Values()[key] = JsonSerializer.SerializeToElement(value);
-            Directory.CreateDirectory(Application.persistentDataPath);
             System.IO.File.WriteAllText(File, JsonSerializer.Serialize(values));
         }
 
