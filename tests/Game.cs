@@ -28,8 +28,8 @@ public sealed class Game : IDisposable
     readonly Process process;
     readonly StringBuilder log = new();
     public string Data { get; }
-    /// <summary>What the game logged on standard error so far.</summary>
-    public string Log { get { lock (log) return log.ToString(); } }
+    /// <summary>What the game logged on standard error; the player is quit first, so that the log is whole.</summary>
+    public string Log { get { Dispose(); lock (log) return log.ToString(); } }
 
     public Game(string data = null, string serverUrl = null, params string[] args)
     {
@@ -100,5 +100,6 @@ public sealed class Game : IDisposable
     {
         if (!process.HasExited) process.StandardInput.WriteLine("quit");
         if (!process.WaitForExit(10000)) process.Kill();
+        process.WaitForExit();
     }
 }
