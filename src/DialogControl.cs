@@ -141,6 +141,7 @@ public class DialogControl
     public void DialogStart(int id)
     {
         score = 0;
+        chooseID = directID = preChooseID = preScore = 0;
         prevStep = PlotData.GetBaseEvent(id);
         ViewDialog.ShowBegin(prevStep);
         CheckNextChoose(id);
@@ -240,10 +241,11 @@ public class DialogControl
 
     public void BackFlow()
     {
-        // Each call reopens the last choice and subtracts the last answer's points again.
+        // Reopens the last choice and takes the last answer's points back once.
         if (preChooseID == 0) return;
         ShowChoose(preChooseID);
         score = score - preScore;
+        preScore = 0;
     }
 
     public void FastForward()

@@ -15,6 +15,16 @@ public class DialogRules
         Assert.Null(Shown(shown, "GamePanel/ChoosePanel/Btns/1"));
     }
 
+    [Fact]
+    public void AChapterLeftOnItsEventStepStartsAfreshWhenEnteredAgain()
+    {
+        using var game = new Game();
+        string shown = game.Do(Login + "\n" + Enter + "\n" + Next + "\n" + Next + "\nclick GamePanel/ChoosePanel/Btns/1\nwait 0.4\n" +
+            "click GamePanel/DialogPanel/Menu/btn_Pause\nclick GamePanel/PausePanel/btn_Home\n" + Enter + "\n" + Next + "\nwait 1\nshow GamePanel");
+        Assert.Equal("第1章 对白2", Shown(shown, "GamePanel/DialogPanel/SourceItem/Label"));
+        Assert.Null(Shown(shown, "GamePanel/GameResultPanel/Success"));
+    }
+
     /// <summary>Button 1 scores 130 into a kind-3 event (last two digits against 50); button 2 scores 25 into a kind-2 event that opens choice 2 or 3.</summary>
     static readonly string Bundle = "{\"Progress\":{\"choose\":[],\"btn\":[]},\"BaseEvent\":[" +
         Step(10, 0, 11, "0") + "," + Step(11, 1, 0, "0") + "," + Step(13, 0, 2, "3&50&14&15") + "," + Step(16, 0, 2, "2&20&2&3") + "," +
@@ -46,7 +56,7 @@ public class DialogRules
     {
         using var game = new Game(null, null, "--debug");
         string first = game.Do(Login + "\n" + Enter + "\nshow GamePanel/DialogPanel/Menu\n" + Next + "\n" + Next + "\nclick GamePanel/ChoosePanel/Btns/1\n" +
-            "click GamePanel/DialogPanel/Menu/btn_BackFlow\nclick GamePanel/ChoosePanel/Btns/2\nshow GamePanel/DebugPanel\n" + Next + "\nwait 1\nshow GamePanel/GameResultPanel");
+            "click GamePanel/DialogPanel/Menu/btn_BackFlow\nclick GamePanel/DialogPanel/Menu/btn_BackFlow\nclick GamePanel/ChoosePanel/Btns/2\nshow GamePanel/DebugPanel\n" + Next + "\nwait 1\nshow GamePanel/GameResultPanel");
         Assert.Null(Shown(first, "GamePanel/DialogPanel/Menu/btn_FastForward"));
         Assert.Equal("Score:10", Shown(first, "GamePanel/DebugPanel/Score"));
         Assert.Equal("", Shown(first, "GamePanel/GameResultPanel/Fail"));
