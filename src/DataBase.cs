@@ -58,10 +58,6 @@ public class DataBase
 
     public static IEnumerator FileConfig()
     {
-        // The marker file is written before the copies, so IsExistsFile is true even if the
-        // copying later stops partway.
-        ES2.Save(PlayerInfo.DeviceID, dynamicPath + "Constellation.txt");
-
         Directory.CreateDirectory(dynamicPath + "/GameAsset/public");
         // Copies chapters story_1 to story_12, one after another.
         for (int i = 1; i < 13; i++)
@@ -70,6 +66,8 @@ public class DataBase
             NGUIDebug.Log("story_" + i + "  OK");
             ViewFileConfig.ShowFileLabel("story_" + i + "  OK");
         }
+        // The marker file is written once all the chapters are copied.
+        ES2.Save(PlayerInfo.DeviceID, dynamicPath + "Constellation.txt");
     }
 
     public static void CopyFile(string file)

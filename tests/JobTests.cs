@@ -11,8 +11,10 @@ public class JobTests
     [Fact]
     public void FirstRun_CopiesTheTwelveChaptersThenOpensLogin()
     {
-        using var game = new Game();
-        string shown = game.Do("wait 3\nshow LoginPanel");
+        string data;
+        using (var quitWhileCopying = new Game()) data = quitWhileCopying.Data;
+        using var game = new Game(data);
+        string shown = game.Do("wait 3\nshow LoginPanel\n" + Login + "\n" + Enter + "\nshow GamePanel/DialogPanel");
         for (int i = 1; i <= 12; i++)
         {
             Assert.Contains($"story_{i}  OK", game.Log);
@@ -20,6 +22,7 @@ public class JobTests
             Assert.True(File.Exists(Path.Combine(game.Data, $"Constellation/GameAsset/story_{i}/Progress.txt")));
         }
         Assert.Equal("[button]", Shown(shown, "LoginPanel/Btn_Login"));
+        Assert.Equal("第1章 对白1", Shown(shown, "GamePanel/DialogPanel/SourceItem/Label"));
     }
 
     [Fact]
