@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Music and sound sources on the Logic object; whether each is on is kept in PlayerPrefs.
+/// Music and sound sources on the Logic object; each is muted and unmuted for the running game.
 /// </summary>
 public class SoundManage
 {
@@ -12,9 +12,7 @@ public class SoundManage
     {
         music = ViewGlobal.Logic.AddComponent<AudioSource>();
         music.loop = true;
-        music.mute = PlayerPrefs.GetInt("Music", 1) == 0;
         sound = ViewGlobal.Logic.AddComponent<AudioSource>();
-        sound.mute = PlayerPrefs.GetInt("Sound", 1) == 0;
     }
 
     /// <summary>
@@ -51,12 +49,10 @@ public class SoundManage
     public static void EnabelMusic(bool value)
     {
         music.mute = !value;
-        PlayerPrefs.SetInt("Music", value ? 1 : 0);
     }
 
     public static void EnabelSound(bool value)
     {
         sound.mute = !value;
-        PlayerPrefs.SetInt("Sound", value ? 1 : 0);
     }
 }

@@ -217,6 +217,11 @@ public class JobTests
         Assert.Contains("AudioSource plays sound_smallgame", game.Log);
         Assert.DoesNotContain("AudioSource plays sound_right", game.Log);
         Assert.DoesNotContain("AudioSource plays sound_no", game.Log);
+        using var restarted = new Game(game.Data);
+        string options = restarted.Do("wait 3\nclick LoginPanel/Btn_Option\nshow OptionPanel/System\nclick OptionPanel/Btn_Close\n" + Login +
+            "\nclick NavPanel/BottomNav/Btn_FAQ\nclick NavPanel/FAQPanel/Content/Btns/Btn_0");
+        Assert.Null(Shown(options, "OptionPanel/System/Sound/Btn_OnOff/Off"));
+        Assert.Matches("AudioSource plays sound_(right|no)", restarted.Log);
     }
 
     [Fact]
