@@ -39,7 +39,9 @@ public class UIPanel : MonoBehaviour
 
 public class UIProgressBar : MonoBehaviour
 {
-    public float value;
+    float current;
+    /// <summary>Kept within 0..1, as the UI kit does.</summary>
+    public float value { get { return current; } set { current = Mathf.Clamp01(value); } }
 }
 
 public class UIInput : MonoBehaviour

@@ -13,6 +13,9 @@ namespace UnityEngine
 
         public void AddForce(Vector2 force) { velocity = velocity + force * Time.deltaTime; }
 
+        /// <summary>A body whose object is activated again comes back at rest, as it left the physics world.</summary>
+        void OnEnable() { velocity = default; }
+
         /// <summary>Each body whose gravityScale is above 0 falls; passing the height of a collider within half a box's width sends the messages.</summary>
         internal static void Step(float deltaTime)
         {
