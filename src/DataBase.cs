@@ -101,6 +101,7 @@ public class DataBase
         File.WriteAllBytes(dynamicPath + file + "data", www.bytes);
         // Unloading frees the bundle so it can be loaded again later from the copied file.
         www.assetBundle.Unload(true);
+        www.Dispose();
     }
 
 

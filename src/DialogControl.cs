@@ -211,6 +211,7 @@ public class DialogControl
                 {
                     FastChooseID = int.Parse(ss[3]);
                 }
+                ViewDialog.ShowFastForward(MainControl.DebugModel || PlotData.ChooseVailable(FastChooseID));
             }
         }
         else if (nextStep.nextId < 10)

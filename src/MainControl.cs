@@ -59,6 +59,7 @@ public class MainControl : MonoBehaviour
         {
             ViewSign.Open();
             PlayerPrefs.SetInt("FAQNum", 0);
+            PlayerPrefs.SetInt("FAQCount", 0);
             PlayerPrefs.SetInt("BallGame", 10);
         }
 

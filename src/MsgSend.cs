@@ -61,7 +61,12 @@ public class MsgSend : MonoBehaviour {
 
 	private void DataParse(string dataStr){
 		Debug.Log("respond:" + dataStr);
-		Hashtable table = (Hashtable)NGUIJson.jsonDecode(dataStr);
+		Hashtable table = NGUIJson.jsonDecode(dataStr) as Hashtable;
+		// An answer that is not a JSON object, such as an error page, is offered again like a failed request.
+		if(table == null){
+			ViewMsg.NetError("保持网络通畅哦！",ReConnect);
+			return;
+		}
 		string status = table["status"].ToString();
 		string msg = table["message"].ToString();
 		//error

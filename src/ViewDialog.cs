@@ -119,6 +119,7 @@ public class ViewDialog
             RoleObject ro = step.roles[i];
             if (ro != null)
             {
+                PlotData.GetRole(ro.roleId).posX = ro.movePos.x;
                 Transform roleTran = PlotData.GetRole(ro.roleId).transform;
                 // A negative ratio flips X only; Y keeps the magnitude so the portrait mirrors
                 // without turning upside down.
@@ -181,7 +182,7 @@ public class ViewDialog
                 {
 
                     //移走上一步的角色
-                    if (prevStep.roles[i] != null)
+                    if (prevStep.roles[i] != null && !OnStage(curStep, prevStep.roles[i]))
                     {
                         PlotData.GetRole(prevStep.roles[i].roleId).transform.position = Vector3.one * 100;
                     }
@@ -213,7 +214,7 @@ public class ViewDialog
                     curRoleTran.DOLocalMove(curRo.movePos, 0.3f);
                 }
             }
-            else if (prevStep.roles[i] != null)//如果上一步不是空的，隐藏角色
+            else if (prevStep.roles[i] != null && !OnStage(curStep, prevStep.roles[i]))//如果上一步不是空的，隐藏角色
             {
                 Role prevRole = PlotData.GetRole(prevStep.roles[i].roleId);
                 prevRole.transform.position = Vector3.one * 100;
@@ -234,6 +235,14 @@ public class ViewDialog
         ShowChat(curStep, str);
         //状态复位
         faceReset = false;
+    }
+
+    /// <summary>
+    /// Whether the role stands in one of the step's places.
+    /// </summary>
+    private static bool OnStage(BaseObject step, RoleObject role)
+    {
+        return System.Array.Exists(step.roles, r => r != null && r.roleId == role.roleId);
     }
 
     /// <summary>

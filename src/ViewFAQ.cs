@@ -28,7 +28,7 @@ public class ViewFAQ : MonoBehaviour
 
     private static int Number = 0;
     /// <summary>
-    /// Count of correct answers this session; it is not reset here and is sent in Close.
+    /// Count of correct answers, kept in PlayerPrefs "FAQCount" beside "FAQNum"; it is sent in Close.
     /// </summary>
     public static int Count = 0;
 
@@ -37,6 +37,7 @@ public class ViewFAQ : MonoBehaviour
         Init();
         Panel.SetActive(true);
         Number = PlayerPrefs.GetInt("FAQNum",0);
+        Count = PlayerPrefs.GetInt("FAQCount",0);
         // With all ten done, the quiz content is skipped and only the bottom area is shown.
         if (Number >= 10)
         {
@@ -130,6 +131,7 @@ public class ViewFAQ : MonoBehaviour
         // as answered.
         Number++;
         PlayerPrefs.SetInt("FAQNum", Number);
+        PlayerPrefs.SetInt("FAQCount", Count);
         // After the tenth answer the result is shown and the markers and fade are left as they
         // are.
         if (Number == 10)

@@ -28,6 +28,8 @@ public class ViewNav  {
         Init();
         Panel.SetActive(true);
         SoundManage.PlayBGM("sound_main");
+        if (curPanel != null)
+            curPanel.SetActive(false);
         ViewHome.Open();
         curPanel = Home;
         InfoUpdate();

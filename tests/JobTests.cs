@@ -140,26 +140,41 @@ public class JobTests
     [Fact]
     public void Quiz_TenQuestionsMarkedThenTheResultPaysGold()
     {
-        using var game = new Game();
-        game.Do(Login + "\nclick NavPanel/BottomNav/Btn_FAQ");
+        string id = Account();
+        Post("/Login/Sign/", new { ID = id });
+        var game = new Game(null, null, "--force-login", id);
+        int gold = Number(game.Do(Login + "\nclick NavPanel/BottomNav/Btn_FAQ\nshow NavPanel/Top"), "NavPanel/Top/Gold/Value");
         var questions = new HashSet<string>();
         int right = 0;
         for (int i = 1; i <= 10; i++)
         {
-            string shown = game.Do("show NavPanel/FAQPanel/Content\nclick NavPanel/FAQPanel/Content/Btns/Btn_0\nshow NavPanel/FAQPanel/Content/Btns/Btn_0\nwait 2.1");
-            Assert.Equal($"第  {i}/10  题", Shown(shown, "NavPanel/FAQPanel/Content/Text/QuestionNumb"));
-            questions.Add(Shown(shown, "NavPanel/FAQPanel/Content/Text/Label"));
-            Assert.Single(Enumerable.Range(0, 3), b => Shown(shown, $"NavPanel/FAQPanel/Content/Btns/Btn_{b}/Label").StartsWith("正确"));
-            bool correct = Shown(shown, "NavPanel/FAQPanel/Content/Btns/Btn_0/Label").StartsWith("正确");
-            Assert.Equal(correct, Shown(shown, "NavPanel/FAQPanel/Content/Btns/Btn_0/Correct") != null);
-            Assert.Equal(!correct, Shown(shown, "NavPanel/FAQPanel/Content/Btns/Btn_0/Wrong") != null);
+            if (i == 6)
+            {
+                // Each start draws its own ten questions, so they differ within a start only.
+                Assert.Equal(5, questions.Count);
+                questions.Clear();
+                game.Dispose();
+                game = new Game(game.Data, null, "--force-login", id);
+                game.Do(Login + "\nclick NavPanel/BottomNav/Btn_FAQ");
+            }
+            string question = game.Do("show NavPanel/FAQPanel/Content");
+            Assert.Equal($"第  {i}/10  题", Shown(question, "NavPanel/FAQPanel/Content/Text/QuestionNumb"));
+            questions.Add(Shown(question, "NavPanel/FAQPanel/Content/Text/Label"));
+            int answer = Assert.Single(Enumerable.Range(0, 3), b => Shown(question, $"NavPanel/FAQPanel/Content/Btns/Btn_{b}/Label").StartsWith("正确"));
+            // Before the restart the right answer is taken, so the count kept across it shows in the result.
+            string pick = "NavPanel/FAQPanel/Content/Btns/Btn_" + (i < 6 ? answer : 0);
+            string shown = game.Do($"click {pick}\nshow {pick}\nwait 2.1");
+            bool correct = i < 6 || answer == 0;
+            Assert.Equal(correct, Shown(shown, pick + "/Correct") != null);
+            Assert.Equal(!correct, Shown(shown, pick + "/Wrong") != null);
             right += correct ? 1 : 0;
         }
-        Assert.Equal(10, questions.Count);
+        Assert.Equal(5, questions.Count);
         string result = game.Do("show NavPanel/FAQPanel/ResultPanel\nclick NavPanel/FAQPanel/ResultPanel/FAQResult/Btn_Close\nshow NavPanel");
         Assert.Equal($"恭喜您答对了{right}题", Shown(result, "NavPanel/FAQPanel/ResultPanel/FAQResult/LabelTitle"));
-        Assert.Equal((20 + right).ToString(), Shown(result, "NavPanel/Top/Gold/Value"));
+        Assert.Equal(gold + right, Number(result, "NavPanel/Top/Gold/Value"));
         Assert.Null(Shown(result, "NavPanel/FAQPanel/Content/Text/Label"));
+        game.Dispose();
     }
 
     [Fact]
@@ -270,7 +285,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Errors_AnUnreachableServerOffersARetry()
+    public void Errors_AnUnreachableServerOrAPageThatIsNotJsonOffersARetry()
     {
         var closed = new TcpListener(IPAddress.Loopback, 0);
         closed.Start();
@@ -281,5 +296,15 @@ public class JobTests
         Assert.Equal(2, shown.Split('\n').Count(l => l == "MsgPanel/Content/Label \"保持网络通畅哦！\""));
         Assert.Null(Shown(shown, "NavPanel/Top/Gold/Value"));
         Assert.Equal(2, game.Log.Split('\n').Count(l => l.StartsWith("Err:")));
+
+        var page = new HttpListener();
+        page.Prefixes.Add($"http://127.0.0.1:{port}/");
+        page.Start();
+        _ = Task.Run(async () => { for (;;) { var c = await page.GetContextAsync(); c.Response.Close("<html>Bad Gateway</html>"u8.ToArray(), false); } });
+        using var answered = new Game(null, "http://127.0.0.1:" + port);
+        shown = answered.Do(Login + "\nshow MsgPanel\nshow NavPanel");
+        page.Stop();
+        Assert.Equal("保持网络通畅哦！", Shown(shown, "MsgPanel/Content/Label"));
+        Assert.Null(Shown(shown, "NavPanel/Top/Gold/Value"));
     }
 }

@@ -25,14 +25,15 @@ public class DialogRules
         Assert.Null(Shown(shown, "GamePanel/GameResultPanel/Success"));
     }
 
-    /// <summary>Button 1 scores 130 into a kind-3 event (last two digits against 50); button 2 scores 25 into a kind-2 event that opens choice 2 or 3.</summary>
+    /// <summary>Button 1 scores 130 into a kind-3 event (last two digits against 50); button 2 scores 25 into a kind-2 event that opens choice 2 or 3. Role 2 moves from the second place in step 10 to the first in step 13.</summary>
     static readonly string Bundle = "{\"Progress\":{\"choose\":[],\"btn\":[]},\"BaseEvent\":[" +
-        Step(10, 0, 11, "0") + "," + Step(11, 1, 0, "0") + "," + Step(13, 0, 2, "3&50&14&15") + "," + Step(16, 0, 2, "2&20&2&3") + "," +
+        Step(10, 0, 11, "0", Role(1, -120) + "," + Role(2, 120) + ",null") + "," + Step(11, 1, 0, "0") + "," + Step(13, 0, 2, "3&50&14&15", Role(2, -120) + ",null,null") + "," + Step(16, 0, 2, "2&20&2&3") + "," +
         Step(14, 0, 1, "0") + "," + Step(15, 0, 0, "0") + "],\"Choose\":[" + Choose(1, "1,2") + "," + Choose(2, "3") + "," + Choose(3, "4") +
         "],\"Btn\":[" + Btn(1, 13, 130) + "," + Btn(2, 16, 25) + "," + Btn(3, 14, 0) + "," + Btn(4, 15, 0) + "],\"Text\":[{\"id\":1,\"text\":\"line\"}," +
         "{\"id\":2,\"text\":\"answer\"}]}";
-    static string Step(int id, int choose, int next, string e) =>
-        $"{{\"id\":{id},\"chooseID\":{choose},\"nextId\":{next},\"bgId\":1,\"musicId\":1,\"roles\":[null,null,null],\"widget\":\"null\",\"effect\":\"0\",\"soundId\":0,\"textId\":1,\"curRole\":0,\"eventId\":\"{e}\"}}";
+    static string Step(int id, int choose, int next, string e, string roles = "null,null,null") =>
+        $"{{\"id\":{id},\"chooseID\":{choose},\"nextId\":{next},\"bgId\":1,\"musicId\":1,\"roles\":[{roles}],\"widget\":\"null\",\"effect\":\"0\",\"soundId\":0,\"textId\":1,\"curRole\":0,\"eventId\":\"{e}\"}}";
+    static string Role(int id, int x) => $"{{\"roleId\":{id},\"phizId\":1,\"ratio\":1,\"rolePos\":[{x},0],\"movePos\":[{x},0]}}";
     static string Choose(int id, string btns) => $"{{\"id\":{id},\"bgId\":1,\"musicId\":1,\"btns\":[{btns}]}}";
     static string Btn(int id, int next, int score) => $"{{\"id\":{id},\"nextId\":{next},\"uiBoxId\":1,\"textId\":2,\"soundId\":0,\"eventId\":0,\"score\":{score}}}";
 
@@ -49,6 +50,16 @@ public class DialogRules
         Assert.Null(Shown(kind2, "GamePanel/ChoosePanel/Btns/4/Label"));
         string passed = game.Do("click GamePanel/ChoosePanel/Btns/3\nwait 1\nshow GamePanel/GameResultPanel");
         Assert.Equal("", Shown(passed, "GamePanel/GameResultPanel/Success"));
+    }
+
+    [Fact]
+    public void ARoleThatMovesToALowerPlaceStaysOnStage()
+    {
+        using var game = new Game();
+        game.Do(Login);
+        File.WriteAllText(Path.Combine(game.Data, "Constellation/GameAsset/story_1/data"), Bundle);
+        string shown = game.Do(Enter + "\n" + Next + "\nclick GamePanel/ChoosePanel/Btns/1\nwait 0.4\nwhere GamePanel/DialogPanel/View/RoleContainer/role_2");
+        Assert.Contains("GamePanel/DialogPanel/View/RoleContainer/role_2 at -120, 0", shown);
     }
 
     [Fact]
