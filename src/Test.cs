@@ -25,18 +25,18 @@ public class Test : MonoBehaviour {
 		Debug.Log("haha");
 	}
 
-	int offest = 0;
+	int offset = 0;
 	private void InsetItem(){
 		GameObject go = NGUITools.AddChild (Parent,Item);
-		int offest = Item.GetComponent<UISprite>().height;
-		go.transform.localPosition = new Vector3(0f,curPosY + offest);
+		int offset = Item.GetComponent<UISprite>().height;
+		go.transform.localPosition = new Vector3(0f,curPosY + offset);
 		go.SetActive (true);
 
-		panel.transform.localPosition = new Vector3 (0f,-240-this.offest);
-		panel.clipOffset = new Vector2(0f,this.offest);
-		this.offest += offest;
+		panel.transform.localPosition = new Vector3 (0f,-240-this.offset);
+		panel.clipOffset = new Vector2(0f,this.offset);
+		this.offset += offset;
 		
-		curPosY = curPosY + offest;
+		curPosY = curPosY + offset;
 	}
 
 	private void ReadFile(){

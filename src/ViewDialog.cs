@@ -27,7 +27,7 @@ public class ViewDialog
     /// <summary>
     /// Running height of the chat history; each line adds to it and Clear resets it to zero.
     /// </summary>
-    private static int offest;
+    private static int offset;
     /// <summary>
     /// Copy of the last line, kept hidden until the next line arrives so it slides into the history
     /// then.
@@ -254,14 +254,14 @@ public class ViewDialog
         if (preChatItem != null)
         {
             preChatItem.SetActive(true);
-            preChatItem.transform.localPosition = new Vector3(-200, offest);
+            preChatItem.transform.localPosition = new Vector3(-200, offset);
             preChatItem.transform.DOScaleY(0, 0.2f).SetEase(Ease.InSine).From().SetDelay(0.1f);
             // Killing the running tween keeps rapid clicks from stacking scroll moves.
             DialogArea.transform.DOKill();
             // The area moves up by the accumulated height while clipOffset shifts the other way,
             // so older lines stay within the clip region.
-            DialogArea.transform.DOLocalMoveY(-64 - offest, 0.2f);
-            DialogArea.clipOffset = new Vector2(0, -170 + offest);
+            DialogArea.transform.DOLocalMoveY(-64 - offset, 0.2f);
+            DialogArea.clipOffset = new Vector2(0, -170 + offset);
         }
 
         GameObject go = SourceItem;
@@ -293,9 +293,9 @@ public class ViewDialog
         preChatItem = item;
         item.SetActive(false);
         item.transform.Find("Arrow").gameObject.SetActive(false);
-        // History spacing: a three-line label adds 60+3*15 = 105 to offest.
+        // History spacing: a three-line label adds 60+3*15 = 105 to offset.
         int height = 60 + ((lab.height / 22) * 15);
-        offest += height;
+        offset += height;
     }
 
     public static void Close()
@@ -363,6 +363,6 @@ public class ViewDialog
         {
             Object.Destroy(t.gameObject);
         }
-        offest = 0;
+        offset = 0;
     }
 }

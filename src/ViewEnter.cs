@@ -21,13 +21,13 @@ public class ViewEnter : MonoBehaviour
 
     private static void Init()
     {
-        if (true != isInit)
+        if (!isInit)
         {
             isInit = true;
         
         UIRoot = GameObject.FindWithTag("UIRoot");
         Panel = UIRoot.transform.Find("EnterPanel").gameObject;
-        Enter = Enter = Panel.transform.Find("BG").GetComponent<UI2DSprite>();
+        Enter = Panel.transform.Find("BG").GetComponent<UI2DSprite>();
         }
     }
 

@@ -14,12 +14,12 @@ public class ViewFAQ : MonoBehaviour
     private static GameObject ResultPanel;
     private static GameObject Bottom;
 
-    private static UILabel Answertext;
-    private static UILabel[] Selecttext = new UILabel[3];
+    private static UILabel QuestionText;
+    private static UILabel[] SelectText = new UILabel[3];
     private static Transform[] btns = new Transform[3];
 
     private static FAQObject FAQ;
-    private static FAQContent Answer;
+    private static FAQContent Question;
     private static FAQContent[] Choose = new FAQContent[3];
 
     private static GameObject Correct;
@@ -45,12 +45,12 @@ public class ViewFAQ : MonoBehaviour
             Bottom.SetActive(true);
             return;
         }
-        ShowAnswer(FAQManage.GetNum(Number));
+        ShowQuestion(FAQManage.GetNum(Number));
     }
 
     private static void Init()
     {
-        if ( true != isInit)
+        if (!isInit)
         {
         isInit = true;
         Panel = ViewGlobal.UIRoot.transform.Find("NavPanel/FAQPanel").gameObject;
@@ -58,39 +58,36 @@ public class ViewFAQ : MonoBehaviour
         ResultPanel = Panel.transform.Find("ResultPanel").gameObject;
         Bottom = Panel.transform.Find("Bottom").gameObject;
         Transform btnsParent = Content.transform.Find("Btns");
-        Answertext = Content.transform.Find("Text/Label").GetComponent<UILabel>();
+        QuestionText = Content.transform.Find("Text/Label").GetComponent<UILabel>();
         fade = Content.transform.Find("Fade").gameObject;
         UIButton btn = ResultPanel.transform.Find("FAQResult/Btn_Close").GetComponent<UIButton>();
         EventDelegate.Set(btn.onClick, Close);
         for (int i = 0; i < 3; i++)
         {
             btns[i] = btnsParent.Find("Btn_" + i);
-            Selecttext[i] = btns[i].Find("Label").GetComponent<UILabel>();
+            SelectText[i] = btns[i].Find("Label").GetComponent<UILabel>();
             EventDelegate.Set(btns[i].GetComponent<UIButton>().onClick, JumpToNext);
         }
         }
     }
 
-    private static void ShowAnswer(int id)
+    private static void ShowQuestion(int id)
     {
-        UILabel lable;
-
-        lable = Content.transform.Find("Text/QuestionNumb").GetComponent<UILabel>();
+        UILabel label = Content.transform.Find("Text/QuestionNumb").GetComponent<UILabel>();
         FAQ = FAQManage.GetFAQObject(id);
-        Answer = FAQManage.GetFAQContent(FAQ.id);
+        Question = FAQManage.GetFAQContent(FAQ.id);
 
         Choose[0] = FAQManage.GetFAQContent(FAQ.ans_a);
         Choose[1] = FAQManage.GetFAQContent(FAQ.ans_b);
         Choose[2] = FAQManage.GetFAQContent(FAQ.ans_c);
 
-        Selecttext[0].text = Choose[0].text;
-        Selecttext[1].text = Choose[1].text;
-        Selecttext[2].text = Choose[2].text;
-        Answertext.text = Answer.text;
+        SelectText[0].text = Choose[0].text;
+        SelectText[1].text = Choose[1].text;
+        SelectText[2].text = Choose[2].text;
+        QuestionText.text = Question.text;
 
-        int tmpID = Number + 1;
-        lable.text = "第  " + tmpID + "/10  题";
-        Answertext.GetComponent<TypewriterEffect>().ResetToBeginning(Answertext.text);
+        label.text = "第  " + (Number + 1) + "/10  题";
+        QuestionText.GetComponent<TypewriterEffect>().ResetToBeginning(QuestionText.text);
 
         for (int i = 0; i < 3; i++)
         {
@@ -141,7 +138,7 @@ public class ViewFAQ : MonoBehaviour
             yield break;
         }
         yield return new WaitForSeconds(time);
-        ShowAnswer(FAQManage.GetNum(Number));
+        ShowQuestion(FAQManage.GetNum(Number));
         fade.SetActive(false);
         Correct.SetActive(false);
         Wrong.SetActive(false);
@@ -149,11 +146,11 @@ public class ViewFAQ : MonoBehaviour
 
     private static void ShowResult()
     {
-        UILabel lable1 = ResultPanel.transform.Find("FAQResult/LabelTitle").GetComponent<UILabel>();
-        UILabel lable2 = ResultPanel.transform.Find("FAQResult/LabelCount").GetComponent<UILabel>();
+        UILabel titleLabel = ResultPanel.transform.Find("FAQResult/LabelTitle").GetComponent<UILabel>();
+        UILabel countLabel = ResultPanel.transform.Find("FAQResult/LabelCount").GetComponent<UILabel>();
 
-        lable1.text = "恭喜您答对了" + Count + "题";
-        lable2.text = "获得：         x" + Count;
+        titleLabel.text = "恭喜您答对了" + Count + "题";
+        countLabel.text = "获得：         x" + Count;
         ResultPanel.SetActive(true);
     }
 

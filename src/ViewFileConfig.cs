@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Static notice panel; ShowFileLabel needs Open to have run once so Lable is set.
+/// Static notice panel; ShowFileLabel needs Open to have run once so Label is set.
 /// </summary>
 public class ViewFileConfig
 {
@@ -12,7 +12,7 @@ public class ViewFileConfig
 	/// </summary>
 	private static GameObject Panel;
 
-	private static UILabel Lable;
+	private static UILabel Label;
 
 	/// <summary>
 	/// 显示配置面板
@@ -33,7 +33,7 @@ public class ViewFileConfig
 		isInit = true;
 
 		Panel = ViewGlobal.UIRoot.transform.Find("ConfigPanel").gameObject;
-        Lable = Panel.transform.Find("Label").GetComponent<UILabel>();
+        Label = Panel.transform.Find("Label").GetComponent<UILabel>();
 	}
 
 	/// <summary>
@@ -46,6 +46,6 @@ public class ViewFileConfig
 
 	public static void ShowFileLabel(string str)
 	{
-		Lable.text = str;
+		Label.text = str;
 	}
 }

@@ -14,7 +14,7 @@ public class ViewInteract
     static UISprite Fade;
     static Transform Des;
 
-    static UILabel GrilName, StoryCompletion;
+    static UILabel GirlName, StoryCompletion;
     static UISprite Intimacy;
     static UIProgressBar ExpProgress;
     static UIButton Btn_Secret;
@@ -58,7 +58,7 @@ public class ViewInteract
         Des = Panel.transform.Find("Des");
 
         Transform GirlInfo = Panel.transform.Find("GirlInfo");
-        GrilName = GirlInfo.Find("Name").GetComponent<UILabel>();
+        GirlName = GirlInfo.Find("Name").GetComponent<UILabel>();
         StoryCompletion = GirlInfo.Find("PlotProgress/Value").GetComponent<UILabel>();
         Intimacy = GirlInfo.Find("Intimacy").GetComponent<UISprite>();
         ExpProgress = GirlInfo.Find("ExpProgress").GetComponent<UIProgressBar>();
@@ -171,7 +171,7 @@ public class ViewInteract
         Girl girl = GirlManage.Instance.GetGirl(id - 1);
 
         Story story = PlotManage.GetStory(id);
-        GrilName.text = story.nickName;
+        GirlName.text = story.nickName;
         StoryCompletion.text = story.complete + "%";
 
         UpdatePhyProgress(girl);

@@ -10,7 +10,7 @@ public class ViewNav  {
     private static bool isInit = false;
     private static GameObject Panel;
     private static GameObject Home;
-    private static GameObject Stroe;
+    private static GameObject Store;
     private static GameObject FAQPanel;
     private static GameObject AchvPanel;
     /// <summary>
@@ -56,7 +56,7 @@ public class ViewNav  {
 
         Panel = ViewGlobal.UIRoot.transform.Find("NavPanel").gameObject;
         Home = Panel.transform.Find("Home").gameObject;
-        Stroe = Panel.transform.Find("Store").gameObject;
+        Store = Panel.transform.Find("Store").gameObject;
         FAQPanel = Panel.transform.Find("FAQPanel").gameObject;
         AchvPanel = Panel.transform.Find("AchvPanel").gameObject;
 
@@ -128,11 +128,11 @@ public class ViewNav  {
     }
 
     public static void OpenStore() {
-        if (curPanel == Stroe)
+        if (curPanel == Store)
             return;
         curPanel.SetActive(false);
         ViewStore.Open();
-        curPanel = Stroe;
+        curPanel = Store;
         
 
         

@@ -6,7 +6,7 @@ public class ViewOption  {
 
     private static bool isInit = false;
     private static GameObject Panel;
-    private static UIButton soundoff;
+    private static UIButton soundOff;
     private static UIButton musicOff;
     
 	
@@ -28,14 +28,14 @@ public class ViewOption  {
         Transform system = Panel.transform.Find("System");
         UIButton btn_soundOn = system.transform.Find("Sound/Btn_OnOff").GetComponent<UIButton>();
         UIButton btn_MusicOn = system.transform.Find("Music/Btn_OnOff").GetComponent<UIButton>();
-        soundoff = system.transform.Find("Sound/Btn_OnOff/Off").GetComponent<UIButton>();
+        soundOff = system.transform.Find("Sound/Btn_OnOff/Off").GetComponent<UIButton>();
         musicOff = system.transform.Find("Music/Btn_OnOff/Off").GetComponent<UIButton>();
 
         UIButton btn_Policy = system.transform.Find("Btn_Privacy").GetComponent<UIButton>();
 
         EventDelegate.Set(btn_soundOn.onClick, CloseSound);
         EventDelegate.Set(btn_MusicOn.onClick, CloseMusic);
-        EventDelegate.Set(soundoff.onClick, OpenSound);
+        EventDelegate.Set(soundOff.onClick, OpenSound);
         EventDelegate.Set(musicOff.onClick, OpenMusic);
         EventDelegate.Set(btn_Policy.onClick, OpenPrivacy);
 
@@ -52,7 +52,7 @@ public class ViewOption  {
     }
     private static void CloseSound() {
         SoundManage.EnabelSound(false);
-        soundoff.gameObject.SetActive(true);
+        soundOff.gameObject.SetActive(true);
     }
 
 
@@ -67,7 +67,7 @@ public class ViewOption  {
 
     private static void OpenSound() {
         SoundManage.EnabelSound(true);
-        soundoff.gameObject.SetActive(false);
+        soundOff.gameObject.SetActive(false);
     }
     private static void Close() {
         Panel.SetActive(false);

@@ -72,13 +72,13 @@ public class ViewSign  {
         int charm = int.Parse(table["charm"].ToString());
         int gold = int.Parse(table["gold"].ToString());
         int phy = int.Parse(table["phyAdd"].ToString());
-        int proptID = int.Parse(table["propID"].ToString());
+        int propID = int.Parse(table["propID"].ToString());
         // Rewards are applied before the spin, so the stats are already updated when the wheel
         // stops.
         PlayerInfo.SetCharm(charm);
         PlayerInfo.SetGold(gold);
         PlayerInfo.ChickenAdd(phy);
-        Rotate(proptID);
+        Rotate(propID);
     }
 
     private static void ShowConfirm() {
