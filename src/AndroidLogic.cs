@@ -85,8 +85,7 @@ public class AndroidLogic : MonoBehaviour {
 	int curProductID = 1001;
 	public void BuyGold(int id){
 		curProductID = 1000 + id + 1;
-		string body = GetPayBody(curProductID);
-		Pay(body);
+		Pay(GetPayBody(curProductID));
 	}
 
 	/// <summary>
@@ -96,7 +95,6 @@ public class AndroidLogic : MonoBehaviour {
 	/// <param name="id">商品id</param>
 	private string GetPayBody(int id){
 		Product product = ProductDic[id];
-		string body = string.Empty;
 		Hashtable table = new Hashtable();
 		table["id"] = PlayerInfo.ID;
 		table["deviceID"] = PlayerInfo.DeviceID;
@@ -104,8 +102,7 @@ public class AndroidLogic : MonoBehaviour {
 		table ["payCode"] = product.payCode;
 		table["productName"] = product.name;
 		table["productPrice"] = product.price;
-		body = NGUIJson.jsonEncode(table);
-		return body;
+		return NGUIJson.jsonEncode(table);
 	}
 
 
@@ -144,15 +141,15 @@ public class AndroidLogic : MonoBehaviour {
 	}
 
 	private void Result(Hashtable table){
-		int tmpGold = int.Parse(table["gold"].ToString());
-		bool tmpChick = table["maxChicken"].ToString().Equals("1")?true:false;
-		bool tmpCool = table["plotCool"].ToString().Equals("1")?true:false;
-		int tmpCharm = int.Parse(table["charm"].ToString());
-		if(tmpGold > PlayerInfo.Gold){
-			PlayerInfo.SetGold(tmpGold);
-			PlayerInfo.SetCharm(tmpCharm);
-			PlayerInfo.SetMaxChicken(tmpChick);
-			PlayerInfo.SetPlotCool(tmpCool);
+		int gold = int.Parse(table["gold"].ToString());
+		bool maxChicken = table["maxChicken"].ToString().Equals("1");
+		bool plotCool = table["plotCool"].ToString().Equals("1");
+		int charm = int.Parse(table["charm"].ToString());
+		if(gold > PlayerInfo.Gold){
+			PlayerInfo.SetGold(gold);
+			PlayerInfo.SetCharm(charm);
+			PlayerInfo.SetMaxChicken(maxChicken);
+			PlayerInfo.SetPlotCool(plotCool);
 			if(curProductID == 1200){
 				PlayerInfo.ChickenAdd(10);
 			}

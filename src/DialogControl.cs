@@ -11,7 +11,7 @@ public class DialogControl
     private int chooseID;
     private int directID;
     private int preChooseID;
-    private int FastChooseID;
+    private int fastChooseID;
 
     private DialogControl()
     {
@@ -92,31 +92,31 @@ public class DialogControl
     {
         // The format is "type&threshold&passId&failId"; the pass branch is taken when the score
         // reaches the threshold.
-        string[] ss = id.Split('&');
-        int score = int.Parse(ss[1]);
-        if (ss[0] == "1")
+        string[] parts = id.Split('&');
+        int threshold = int.Parse(parts[1]);
+        if (parts[0] == "1")
         {
-            if (this.score >= score)
+            if (this.score >= threshold)
             {
-                directID = int.Parse(ss[2]);
+                directID = int.Parse(parts[2]);
             }
             else
             {
-                directID = int.Parse(ss[3]);
+                directID = int.Parse(parts[3]);
             }
         }
-        else if (ss[0] == "2")
+        else if (parts[0] == "2")
         {
-            if (this.score >= score)
+            if (this.score >= threshold)
             {
-                chooseID = int.Parse(ss[2]);
+                chooseID = int.Parse(parts[2]);
             }
             else
             {
-                chooseID = int.Parse(ss[3]);
+                chooseID = int.Parse(parts[3]);
             }
         }
-        else if (ss[0] == "3")
+        else if (parts[0] == "3")
         {
             int temp = this.score;
             // Above 100 only the last two digits count: 1234 compares as 34. A score of exactly
@@ -124,16 +124,15 @@ public class DialogControl
             if (temp > 100)
             {
                 string s = temp.ToString();
-                string fs = s.Substring(s.Length - 2, 2);
-                temp = int.Parse(fs);
+                temp = int.Parse(s.Substring(s.Length - 2, 2));
             }
-            if (temp >= score)
+            if (temp >= threshold)
             {
-                directID = int.Parse(ss[2]);
+                directID = int.Parse(parts[2]);
             }
             else
             {
-                directID = int.Parse(ss[3]);
+                directID = int.Parse(parts[3]);
             }
         }
     }
@@ -169,7 +168,7 @@ public class DialogControl
         BaseObject nextStep = PlotData.GetBaseEvent(id);
         if (nextStep.chooseID > 0)
         {
-            FastChooseID = nextStep.chooseID;
+            fastChooseID = nextStep.chooseID;
             if (MainControl.DebugModel)
             {
                 ViewDialog.ShowFastForward(true);
@@ -186,32 +185,30 @@ public class DialogControl
         else if (nextStep.nextId == 2)
         {
             Debug.Log("curStep.eventId:"+nextStep.eventId);
-            string[] ss = nextStep.eventId.Split('&');
-            int score = int.Parse(ss[1]);
-            if (ss[0] == "1")
+            string[] parts = nextStep.eventId.Split('&');
+            int threshold = int.Parse(parts[1]);
+            if (parts[0] == "1")
             {
-                if (this.score >= score)
+                if (this.score >= threshold)
                 {
-                    int dirID = int.Parse(ss[2]);
-                    CheckNextChoose(dirID);
+                    CheckNextChoose(int.Parse(parts[2]));
                 }
                 else
                 {
-                    int dirID = int.Parse(ss[3]);
-                    CheckNextChoose(dirID);
+                    CheckNextChoose(int.Parse(parts[3]));
                 }
             }
-            else if (ss[0] == "2")
+            else if (parts[0] == "2")
             {
-                if (this.score >= score)
+                if (this.score >= threshold)
                 {
-                    FastChooseID = int.Parse(ss[2]);       
+                    fastChooseID = int.Parse(parts[2]);       
                 }
                 else
                 {
-                    FastChooseID = int.Parse(ss[3]);
+                    fastChooseID = int.Parse(parts[3]);
                 }
-                ViewDialog.ShowFastForward(MainControl.DebugModel || PlotData.ChooseVailable(FastChooseID));
+                ViewDialog.ShowFastForward(MainControl.DebugModel || PlotData.ChooseVailable(fastChooseID));
             }
         }
         else if (nextStep.nextId < 10)
@@ -251,7 +248,7 @@ public class DialogControl
 
     public void FastForward()
     {
-        ShowChoose(FastChooseID);
+        ShowChoose(fastChooseID);
     }
 
     public void DirectJump(int id)

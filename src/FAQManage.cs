@@ -54,7 +54,7 @@ public class FAQManage
             int id = int.Parse(table["id"].ToString());
             string str = table["text"].ToString();
             
-            bool IsCorrect = (table["code"].ToString().Equals("1") ? true : false);
+            bool IsCorrect = table["code"].ToString().Equals("1");
 
             FAQContents.Add(id, new FAQContent(id, str, IsCorrect));
         }

@@ -251,6 +251,6 @@ public class GirlManage
             table["power"] = girl.power;
             array.Add(table);
         }
-        return NGUIJson.jsonEncode(array); ;
+        return NGUIJson.jsonEncode(array);
     }
 }

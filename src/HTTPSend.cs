@@ -84,7 +84,7 @@ public static class HTTPSend {
 		Hashtable table = BaseTable();
 		table["itemID"] = itemID;
 		table["amount"] = price;
-		MsgSend.Instance.Send(NetConfig.MIGUPay,DataForm(table),callBack);
+		MsgSend.Instance.Send(NetConfig.MIGUPAY,DataForm(table),callBack);
 	}
 
 	private static Hashtable BaseTable(){

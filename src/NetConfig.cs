@@ -17,5 +17,5 @@ public class NetConfig{
 	public static readonly string BUYPROP = HTTPSERVER + "/Store/BuyProp/";
 	public static readonly string GETGOLD = HTTPSERVER + "/Store/GetGold/";
 	public static readonly string IOSPAY = HTTPSERVER + "/ThirdParty/IOS/pay_callback.php";
-	public static readonly string MIGUPay = HTTPSERVER + "/ThirdParty/MiGu/pay_callback.php";
+	public static readonly string MIGUPAY = HTTPSERVER + "/ThirdParty/MiGu/pay_callback.php";
 }

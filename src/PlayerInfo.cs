@@ -108,8 +108,7 @@ public class PlayerInfo : MonoBehaviour
         string txt = PlayerPrefs.GetString("LeaveTime", "2015-05-07");
         DateTime date = DateTime.Parse(txt);
         // The cast to int truncates, so 299.9 minutes gives 299.
-        int total = ((int)(DateTime.Now - date).TotalMinutes);
-        return total;
+        return (int)(DateTime.Now - date).TotalMinutes;
     }
 
     public static int GetLeaveTotalSeconds()
@@ -118,8 +117,7 @@ public class PlayerInfo : MonoBehaviour
         DateTime date = DateTime.Parse(txt);
         // Elapsed seconds can pass int range after about 68 years; the cast does not check for
         // that.
-        int total = ((int)(DateTime.Now - date).TotalSeconds);
-        return total;
+        return (int)(DateTime.Now - date).TotalSeconds;
     }
 
 
@@ -131,9 +129,9 @@ public class PlayerInfo : MonoBehaviour
     {
         SetID(table["userID"].ToString());
 
-        isSign = (table["isSign"].ToString().Equals("1") ? true : false);
-        maxChicken = (table["maxChicken"].ToString().Equals("1") ? true : false);
-        plotCool = (table["plotCool"].ToString().Equals("1") ? true : false);
+        isSign = table["isSign"].ToString().Equals("1");
+        maxChicken = table["maxChicken"].ToString().Equals("1");
+        plotCool = table["plotCool"].ToString().Equals("1");
         plotStr = table["plotStr"].ToString();
         girlStr = table["girlStr"].ToString();
         charm = int.Parse(table["charm"].ToString());

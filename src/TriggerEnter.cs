@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class TriggerEnter : MonoBehaviour
 {
-    private static GameObject gameobject;
+    private static GameObject ball;
     private static GameObject face1;
 
     public static GameObject Btn_Close;
@@ -14,7 +14,7 @@ public class TriggerEnter : MonoBehaviour
 	// Use this for initialization
 	void Start ()
     {
-        gameobject = this.transform.gameObject;
+        ball = gameObject;
         Btn_Close = ViewGlobal.UIRoot.transform.Find("BallPanel/Btn_Close").gameObject;
 	}
 
@@ -38,11 +38,11 @@ public class TriggerEnter : MonoBehaviour
         // physics step while they touch.
         if (collider.transform.name.StartsWith("l"))
         {
-            gameobject.GetComponent<Rigidbody2D>().AddForce(Vector2.right * 40);
+            ball.GetComponent<Rigidbody2D>().AddForce(Vector2.right * 40);
         }
         else if (collider.transform.name.StartsWith("r"))
         {
-            gameobject.GetComponent<Rigidbody2D>().AddForce(Vector2.left * 40);
+            ball.GetComponent<Rigidbody2D>().AddForce(Vector2.left * 40);
         }
     }
 }

@@ -40,30 +40,30 @@ public class ViewAchv {
 		AchvManage.CheckState ();
 		int index = 0;
 		foreach (Transform item in grid.transform) {
-			item.transform.Find("Value").gameObject.SetActive(false);
-			item.transform.Find("Get").gameObject.SetActive(false);
-			item.transform.Find("Complete").gameObject.SetActive(false);
+			item.Find("Value").gameObject.SetActive(false);
+			item.Find("Get").gameObject.SetActive(false);
+			item.Find("Complete").gameObject.SetActive(false);
 			Achv achv = AchvManage.GetAchv(index);
 
 			if(achv.state == AchvStatus.COMPLETED){
-				item.transform.Find("Complete").gameObject.SetActive(true);
+				item.Find("Complete").gameObject.SetActive(true);
 			}
 			else if(achv.state == AchvStatus.UNFINISH){
 				int storyID = achv.id % 100;
 				Story story = PlotManage.GetStory(storyID);
-				item.transform.Find("Value").gameObject.SetActive(true);
+				item.Find("Value").gameObject.SetActive(true);
 				if(achv.id/100 == 1){
-					item.transform.Find("Value").GetComponent<UILabel>().text = "0/1";
+					item.Find("Value").GetComponent<UILabel>().text = "0/1";
 				}
 				else if(achv.id/100 == 2){
-					item.transform.Find("Value").GetComponent<UILabel>().text = story.failCount + "/3";
+					item.Find("Value").GetComponent<UILabel>().text = story.failCount + "/3";
 				}
 				else if(achv.id/100 == 3){
-					item.transform.Find("Value").GetComponent<UILabel>().text = story.complete + "/100";
+					item.Find("Value").GetComponent<UILabel>().text = story.complete + "/100";
 				}
 			}
 			else if(achv.state == AchvStatus.WAITFORRECOVERY){
-				item.transform.Find("Get").gameObject.SetActive(true);
+				item.Find("Get").gameObject.SetActive(true);
 			}
 
 			index++;

@@ -92,16 +92,14 @@ public class ViewBall {
 		System.Random rand = new System.Random();
 		int num = 5;
 		Btn.gameObject.SetActive (true);
-		int times = 0;
 		while(box.Count < num  ) {
 			int value = rand.Next(5);
 			if(!box.ContainsValue(value))
 			{
 				box.Add(value,value);
-				boxes.Find ("box_" + (box.Count-1).ToString()).transform.DOPunchPosition(vector[value],1f,10,1);
-				boxes.Find ("box_" + (box.Count-1).ToString()).transform.DOLocalMove(vector[value],1);
+				boxes.Find ("box_" + (box.Count-1)).DOPunchPosition(vector[value],1f,10,1);
+				boxes.Find ("box_" + (box.Count-1)).DOLocalMove(vector[value],1);
 			}
-			times+=1;
 		}
 	}
 

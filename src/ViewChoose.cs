@@ -70,9 +70,7 @@ public class ViewChoose
 			// a plain integer string.
 			btns[i].name = select.btns[i].ToString();
 			BtnObject btn = PlotData.GetBtn(select.btns[i]);
-			int textid = btn.textId;
-			int eventid = btn.eventId;
-			btns[i].Find("Label").GetComponent<UILabel>().text = PlotData.GetText(textid);
+			btns[i].Find("Label").GetComponent<UILabel>().text = PlotData.GetText(btn.textId);
 			btnList.Add(btns[i]);
 		}
 		//这个循环的作用是通过随机数来决定按钮出现的顺序
@@ -94,10 +92,10 @@ public class ViewChoose
 		Panel.SetActive(false);
 		// UIButton.current is only set during an NGUI click callback, so this must run from the
 		// onClick handler.
-		int btnname = int.Parse(UIButton.current.name);
-		DialogControl.Instance.JumpToStep(btnname);
+		int btnId = int.Parse(UIButton.current.name);
+		DialogControl.Instance.JumpToStep(btnId);
 		//判定正负面
-		BtnObject btn = PlotData.GetBtn(btnname);
+		BtnObject btn = PlotData.GetBtn(btnId);
 		// eventId 1 plays the positive effect and 2 the negative one; any other value plays
 		// neither.
 		if (btn.eventId == 1)

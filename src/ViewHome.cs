@@ -109,9 +109,9 @@ public class ViewHome
         {
             Transform item = Grid.Find("Item_" + i);
             if (i <= 6)
-                item.transform.DOScale(new Vector3(0, 0, 0), 0.4f).SetDelay((i * 2 - 1) * 0.05f).From();
+                item.DOScale(Vector3.zero, 0.4f).SetDelay((i * 2 - 1) * 0.05f).From();
             else
-                item.transform.DOScale(new Vector3(0, 0, 0), 0.4f).SetDelay((i % 7 * 2 + 2) * 0.05f).From();
+                item.DOScale(Vector3.zero, 0.4f).SetDelay((i % 7 * 2 + 2) * 0.05f).From();
         }
     }
 

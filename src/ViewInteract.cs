@@ -101,7 +101,6 @@ public class ViewInteract
             item.SetActive(true);
             item.name = "Item_" + i;
             item.transform.Find("Icon").GetComponent<UISprite>().spriteName = "head_" + i;
-            Story story = PlotManage.GetStory(i);
 
             UIButton btn = item.GetComponent<UIButton>();
             EventDelegate.Set(btn.onClick, ClickItem);
@@ -149,12 +148,12 @@ public class ViewInteract
             GameObject.Destroy(Des.Find("Picture").gameObject);
         }
         GameObject source = ResManage.Instance.GetPicture(id);
-        Transform task = NGUITools.AddChild(Des.gameObject, source).transform;
-        task.name = "Picture";
+        Transform picture = NGUITools.AddChild(Des.gameObject, source).transform;
+        picture.name = "Picture";
         // Each picture prefab must contain touch_1 to touch_5; a missing one throws.
         for (int i = 0; i < 5; i++)
         {
-            UIButton touchArea = task.Find("touch_" + (i + 1)).GetComponent<UIButton>();
+            UIButton touchArea = picture.Find("touch_" + (i + 1)).GetComponent<UIButton>();
             EventDelegate.Set(touchArea.onClick, ClickTouchGirl);
         }
     }
@@ -203,10 +202,10 @@ public class ViewInteract
         // Strips "touch_", giving the 1-5 area index used for the touch check and the sound and
         // dialog names.
         string index = UIButton.current.name.Substring(6);
-        string isPass = GirlManage.Instance.CheckCanTouch(curSelectID - 1, int.Parse(index));
+        string tip = GirlManage.Instance.CheckCanTouch(curSelectID - 1, int.Parse(index));
         // CheckCanTouch returns "true" on success or, otherwise, the tip text shown at the touched
         // point.
-        if (isPass.Equals("true"))
+        if (tip.Equals("true"))
         {
             int rand = UnityEngine.Random.Range(0, 3);
             string soundName = "sound_"+index+"_"+rand;
@@ -231,7 +230,7 @@ public class ViewInteract
         }
         else
         {
-            ViewMsg.ShowTip(UIButton.current.transform.position, isPass);
+            ViewMsg.ShowTip(UIButton.current.transform.position, tip);
         }
     }
 

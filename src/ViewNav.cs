@@ -123,7 +123,7 @@ public class ViewNav  {
         if (curPanel == Home)
             return;
         curPanel.SetActive(false);
-        Home.gameObject.SetActive(true);
+        Home.SetActive(true);
         curPanel = Home;
     }
 

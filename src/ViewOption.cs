@@ -26,12 +26,12 @@ public class ViewOption  {
         info.Find("Version").GetComponent<UILabel>().text = "游戏版本:" + PlayerInfo.Version;
         info.Find("ID").GetComponent<UILabel>().text = "用户ID:" + PlayerInfo.ID;
         Transform system = Panel.transform.Find("System");
-        UIButton btn_soundOn = system.transform.Find("Sound/Btn_OnOff").GetComponent<UIButton>();
-        UIButton btn_MusicOn = system.transform.Find("Music/Btn_OnOff").GetComponent<UIButton>();
-        soundOff = system.transform.Find("Sound/Btn_OnOff/Off").GetComponent<UIButton>();
-        musicOff = system.transform.Find("Music/Btn_OnOff/Off").GetComponent<UIButton>();
+        UIButton btn_soundOn = system.Find("Sound/Btn_OnOff").GetComponent<UIButton>();
+        UIButton btn_MusicOn = system.Find("Music/Btn_OnOff").GetComponent<UIButton>();
+        soundOff = system.Find("Sound/Btn_OnOff/Off").GetComponent<UIButton>();
+        musicOff = system.Find("Music/Btn_OnOff/Off").GetComponent<UIButton>();
 
-        UIButton btn_Policy = system.transform.Find("Btn_Privacy").GetComponent<UIButton>();
+        UIButton btn_Policy = system.Find("Btn_Privacy").GetComponent<UIButton>();
 
         EventDelegate.Set(btn_soundOn.onClick, CloseSound);
         EventDelegate.Set(btn_MusicOn.onClick, CloseMusic);

@@ -92,8 +92,8 @@ public class ViewStore  {
         string propID = table["propID"].ToString();
         int charm = int.Parse(table["charm"].ToString());
         int gold = int.Parse(table["gold"].ToString());
-        bool maxChicken = table["maxChicken"].ToString().Equals("1") ? true : false;
-        bool plotCool = table["plotCool"].ToString().Equals("1") ? true : false;
+        bool maxChicken = table["maxChicken"].ToString().Equals("1");
+        bool plotCool = table["plotCool"].ToString().Equals("1");
         if (result.Equals("success")) {
             PlayerInfo.SetCharm(charm);
             PlayerInfo.SetGold(gold);
@@ -114,10 +114,10 @@ public class ViewStore  {
 
     private static void ClickGold() {
         
-        // For gold items the name suffix is passed as the amount; Item_0..Item_2 therefore send 0,
+        // For gold items the name suffix is the item's index; Item_0..Item_2 therefore send 0,
         // 1 or 2.
-        int gold = int.Parse(UIButton.current.name.Substring(5));
-        AndroidLogic.Instance.BuyGold(gold);
+        int index = int.Parse(UIButton.current.name.Substring(5));
+        AndroidLogic.Instance.BuyGold(index);
     }
 
     private static void ClickBuyGiftGold() {
