@@ -173,7 +173,7 @@ public class GirlManage
 
     IEnumerator PowerRecover(Girl girl)
     {
-        ViewInteract.ShowGlassHide(girl);
+        ViewInteract.UpdateHourGlass(girl);
         Debug.Log("Begin Recover...");
         float curTime = 0;
         // Adds 1 stamina for each 10 seconds of frame time, so it pauses while frames stop.
@@ -189,7 +189,7 @@ public class GirlManage
             yield return 1;
         }
         girl.IsRecover = false;
-        ViewInteract.ShowGlassHide(girl);
+        ViewInteract.UpdateHourGlass(girl);
     }
 
     /// <summary>

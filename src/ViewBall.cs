@@ -15,7 +15,7 @@ public class ViewBall {
 	static GameObject prop;
 	
 	public static string[] price = new string[]{"1","1","2","3","5"};
-	public static Vector3[] vector = new Vector3[5];
+	public static Vector3[] boxPositions = new Vector3[5];
 
 	public static void Open(){
 		Init();
@@ -79,7 +79,7 @@ public class ViewBall {
 			item.transform.parent = boxes;
 			int dis = 90 * i;
 			item.transform.localPosition = new Vector3(posX + dis,-350);
-			vector[i] = item.transform.localPosition;
+			boxPositions[i] = item.transform.localPosition;
 			item.transform.Find ("price").GetComponent<UILabel>().text = price[i];
 		}
 	}
@@ -97,8 +97,8 @@ public class ViewBall {
 			if(!box.ContainsValue(value))
 			{
 				box.Add(value,value);
-				boxes.Find ("box_" + (box.Count-1)).DOPunchPosition(vector[value],1f,10,1);
-				boxes.Find ("box_" + (box.Count-1)).DOLocalMove(vector[value],1);
+				boxes.Find ("box_" + (box.Count-1)).DOPunchPosition(boxPositions[value],1f,10,1);
+				boxes.Find ("box_" + (box.Count-1)).DOLocalMove(boxPositions[value],1);
 			}
 		}
 	}

@@ -35,7 +35,7 @@ public class ViewEnter : MonoBehaviour
     {
         // Back is chained through OnComplete, so the fade-out starts only after the fade-in
         // finishes.
-        DOTween.To(() => Enter.color, x => Enter.color = x ,new Color(1, 1, 1, 1), 1).OnComplete(Back);
+        DOTween.To(() => Enter.color, x => Enter.color = x ,Color.white, 1).OnComplete(Back);
     }
 
     private static void Back()

@@ -64,7 +64,7 @@ public class ViewInteract
         ExpProgress = GirlInfo.Find("ExpProgress").GetComponent<UIProgressBar>();
         PhyProgress = GirlInfo.Find("PhyProgress").GetComponent<UIProgressBar>();
         DialogArea = Panel.transform.Find("DialogArea").GetComponent<UIButton>();
-        EventDelegate.Set(DialogArea.onClick, SetFalse);
+        EventDelegate.Set(DialogArea.onClick, CloseDialog);
 
         UIButton SecretArea = GirlInfo.Find("Btn_SecretPhoto").GetComponent<UIButton>();
         EventDelegate.Set(SecretArea.onClick, ClickPicture);
@@ -291,7 +291,7 @@ public class ViewInteract
         ExpProgress.value = value / 100f;
     }
 
-    public static void ShowGlassHide(Girl girl)
+    public static void UpdateHourGlass(Girl girl)
     {
         // Updates from other characters are ignored so the bar and hourglass always belong to the
         // selected one.
@@ -322,7 +322,7 @@ public class ViewInteract
         HTTPSend.DataSave();
     }
 
-    static void SetFalse()
+    static void CloseDialog()
     {
         DialogArea.gameObject.SetActive(false);
     }
